@@ -9,7 +9,7 @@ public class Respawn : MonoBehaviour
     {
         // Health must go below zero, not just reach it, and disableAutoDestroy must be on or the
         // object is gone first.
-        if (destructible.GetHealth() < 0)
+        if (destructible.GetHealth() < 0 && destructible.gameObject.activeSelf)
         {
             StartCoroutine(DoRespawn());
         }
@@ -17,8 +17,8 @@ public class Respawn : MonoBehaviour
 
     IEnumerator DoRespawn()
     {
-        // Hiding the object straight away keeps this from starting again every frame: its own
-        // Update stops and it no longer takes hits.
+        // Hiding the object straight away keeps this from starting again every frame, and it no
+        // longer takes hits.
         destructible.gameObject.SetActive(false);
         yield return new WaitForSeconds(1);
 
