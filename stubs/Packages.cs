@@ -1,6 +1,24 @@
-// Stand-in for the Unity packages the scripts use: uGUI, TextMeshPro, the Input System and Cinemachine.
+// Stand-in for Unity's scene manager and the Unity packages the scripts use: uGUI, TextMeshPro,
+// the Input System and Cinemachine.
 using System.Collections.Generic;
 using UnityEngine;
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName)
+        {
+            if (!Engine.scenes.TryGetValue(sceneName, out var build))
+            {
+                Debug.Log($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
+            Engine.Unload();
+            build();
+        }
+    }
+}
 
 namespace UnityEngine.UI
 {
@@ -27,7 +45,7 @@ namespace UnityEngine.InputSystem
 
     public class InputActionAsset
     {
-        readonly List<InputAction> list = new List<InputAction>();
+        readonly List<InputAction> list = new();
         public InputAction FindAction(string name) => list.Find(a => a.name == name);
 
         public InputAction AddAction(string name)
@@ -46,7 +64,7 @@ namespace UnityEngine.InputSystem
     // The input devices: the value each action's control was last set to.
     public static class Devices
     {
-        internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        internal static readonly Dictionary<string, object> values = new();
         public static void Set(string action, object value) => values[action] = value;
     }
 }
