@@ -20,7 +20,7 @@ public class CursorTests
     [Fact]
     public void NearestNonPlayerHitDecidesTheLock()
     {
-        var ship = Play.Main(turret: false);
+        var ship = Play.Main(armed: false);
         ship.transform.rotation = Quaternion.Euler(0, 90, 0);
         ship.transform.position = new Vector3(40, 0, 0);
         Play.Run("25 0 0 0 0 0");

@@ -7,7 +7,7 @@ public class FlightTests
     [Fact]
     public void MoveThrustsAndRollsLookYawsAndPitchesWithEffectsFollowingSpeed()
     {
-        var ship = Play.Main(turret: false);
+        var ship = Play.Main(armed: false);
         var body = ship.GetComponent<Rigidbody>();
         var shake = ship.cinemachine.GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
         var exhaust = ship.GetComponent<PlayerShipExhaust>().particleSystems[0];
@@ -31,7 +31,7 @@ public class FlightTests
     [Fact]
     public void SpeedIsCappedForwardAndBackwards()
     {
-        var ship = Play.Main(turret: false);
+        var ship = Play.Main(armed: false);
         var body = ship.GetComponent<Rigidbody>();
         Play.Run("100 0 1 0 0 0");
         Assert.Equal(20, body.velocity.magnitude, 3);

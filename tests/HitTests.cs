@@ -5,9 +5,7 @@ public class HitTests
 {
     static PlayerShip FireAt(float yaw)
     {
-        Play.Load();
-        Object.FindObjectOfType<Turret>().gun.flashes = new ParticleSystem[0];
-        var ship = Scenes.ship;
+        var ship = Play.Main(armed: false);
         ship.transform.rotation = Quaternion.Euler(0, yaw, 0);
         Play.Run("10 0 0 0 0 0");
         Play.Run("1 0 0 0 0 1");
@@ -44,7 +42,7 @@ public class HitTests
     [Fact]
     public void LasersIgnoreTheirOwnShipAndForceFieldsIgnoreUnstartedLasers()
     {
-        var ship = Play.Main(turret: false);
+        var ship = Play.Main(armed: false);
         var health = ship.GetComponent<Destructible>();
         ship.transform.rotation = Quaternion.Euler(0, -90, 0);
         ship.transform.position = new Vector3(-59, 0, 0);

@@ -8,19 +8,21 @@ using Xunit;
 
 static class Play
 {
-    // Loads "Main" as the start does; Main() also runs its first frame.
-    public static void Load()
+    // Loads "Main" as the start does; Main() also runs its first frame, with the turret's gun left
+    // empty unless armed.
+    public static PlayerShip Load()
     {
         Scenes.Register();
         SceneManager.LoadScene("Main");
+        return Scenes.ship;
     }
 
-    public static PlayerShip Main(bool turret = true)
+    public static PlayerShip Main(bool armed = true)
     {
-        Load();
-        Object.FindObjectOfType<Turret>().gameObject.SetActive(turret);
+        var ship = Load();
+        if (!armed) Object.FindObjectOfType<Turret>().gun.flashes = new ParticleSystem[0];
         Run("1 0 0 0 0 0");
-        return Scenes.ship;
+        return ship;
     }
 
     public static string Run(string controlLine) => Program.Control(controlLine);

@@ -6,7 +6,7 @@ public class ShootingTests
     [Fact]
     public void FireShootsOneLaserPerFlashAndLasersShrinkAwayPastTheirRange()
     {
-        var ship = Play.Main(turret: false);
+        var ship = Play.Main(armed: false);
         ship.transform.rotation = Quaternion.Euler(-90, 0, 0);
         Play.Run("10 0 0 0 0 0");
         Play.Run("1 0 0 0 0 1");
@@ -26,7 +26,7 @@ public class ShootingTests
     [Fact]
     public void GunKeepsItsCooldownAndOnlyAnExactOneFires()
     {
-        var ship = Play.Main(turret: false);
+        var ship = Play.Main(armed: false);
         ship.transform.rotation = Quaternion.Euler(-90, 0, 0);
         Play.Run("20 0 0 0 0 0.99");
         Assert.Empty(Object.FindObjectsOfType<Laser>());
