@@ -26,16 +26,11 @@ public static class Scenes
         return o;
     }
 
-    static Collider Box(GameObject o, float x, float y, float z)
-    {
-        var c = o.AddComponent<Collider>();
-        c.size = new Vector3(x, y, z);
-        return c;
-    }
+    static void Box(GameObject o, float x, float y, float z) => o.AddComponent<Collider>().size = new Vector3(x, y, z);
 
-    static Destructible MakeDestructible(string name, Vector3 position, int maxHealth, int layer)
+    static Destructible MakeDestructible(string name, Vector3 position, int maxHealth)
     {
-        var o = Make(name, position, null, layer);
+        var o = Make(name, position, null, 9);
         o.tag = "Destructible";
         Box(o, 4, 4, 4);
         var d = o.AddComponent<Destructible>();
@@ -103,7 +98,7 @@ public static class Scenes
         Make("SpawnPoint", Vector3.zero).AddComponent<Respawn>().destructible = health;
 
         // The turret's axes point its forward along -up; it faces the ship from straight ahead.
-        var turret = MakeDestructible("Turret", new Vector3(0, 0, 60), 3, 9);
+        var turret = MakeDestructible("Turret", new Vector3(0, 0, 60), 3);
         turret.transform.localRotation = Quaternion.Euler(90, 0, 0);
         var turretAI = turret.gameObject.AddComponent<Turret>();
         turretAI.gun = MakeGun(turret.gameObject, laser, 1, 0, Quaternion.Euler(90, 0, 0), new Vector3(0, -3, 0));
@@ -117,8 +112,8 @@ public static class Scenes
         field.ripplesVFX.AddComponent<Renderer>();
 
         // Out of laser range of the start: one behind the wall, one behind the ship.
-        MakeDestructible("Reactor", new Vector3(130, 0, 0), 2, 9);
-        MakeDestructible("Reactor", new Vector3(0, 0, -150), 2, 9);
+        MakeDestructible("Reactor", new Vector3(130, 0, 0), 2);
+        MakeDestructible("Reactor", new Vector3(0, 0, -150), 2);
 
         var objectives = ScriptableObject.CreateInstance<Objectives>();
         objectives.objectives = new List<Objective>
