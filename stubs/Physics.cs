@@ -40,7 +40,7 @@ public struct RaycastHit
 
 public static class Physics
 {
-    internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+    internal static readonly HashSet<(Collider, Collider)> touching = new();
     static List<T> Live<T>() => Engine.Live().SelectMany(o => o.components.OfType<T>()).ToList();
 
     // Every box the ray enters within maxDistance; a box that holds the origin is not hit.
@@ -52,13 +52,9 @@ public static class Physics
         {
             Vector3 lo = c.min, hi = c.max;
             float near = 0, far = maxDistance;
+            // A zero component divides to infinities, which keep or drop the box as its slab says.
             for (int i = 0; i < 3; i++)
             {
-                if (d[i] == 0)
-                {
-                    if (origin[i] < lo[i] || origin[i] > hi[i]) far = -1;
-                    continue;
-                }
                 float t1 = (lo[i] - origin[i]) / d[i], t2 = (hi[i] - origin[i]) / d[i];
                 near = Math.Max(near, Math.Min(t1, t2));
                 far = Math.Min(far, Math.Max(t1, t2));
