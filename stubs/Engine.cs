@@ -101,7 +101,7 @@ public class Transform : Component
 
     public void SetParent(Transform p, bool worldPositionStays)
     {
-        var (pos, rot) = (position, rotation);
+        var (pos, rot) = worldPositionStays ? (position, rotation) : default;
         parent?.children.Remove(this);
         parent = p;
         p?.children.Add(this);
@@ -225,7 +225,8 @@ public static class Engine
     }
 
     internal static List<GameObject> Live() => objects.Where(o => o.activeInHierarchy).ToList();
-    static List<MonoBehaviour> Scripts() => Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+    internal static List<T> Live<T>() => Live().SelectMany(o => o.components.OfType<T>()).ToList();
+    static List<MonoBehaviour> Scripts() => Live<MonoBehaviour>();
 
     // Messages are found by name, private or not, and reach active objects only.
     internal static void Send(MonoBehaviour b, string message, params object[] args)
@@ -244,10 +245,11 @@ public static class Engine
         Time.time = Time.frameCount * Time.deltaTime;
         foreach (var b in Scripts().Where(awoken.Add)) Send(b, "Awake");
         foreach (var b in Scripts().Where(b => awoken.Contains(b) && started.Add(b))) Send(b, "Start");
-        Scripts().Where(started.Contains).ToList().ForEach(b => Send(b, "FixedUpdate"));
+        void Each(string message) => Scripts().Where(started.Contains).ToList().ForEach(b => Send(b, message));
+        Each("FixedUpdate");
         Physics.Step();
         Resume(r => r.body.Current is WaitForFixedUpdate);
-        Scripts().Where(started.Contains).ToList().ForEach(b => Send(b, "Update"));
+        Each("Update");
         Resume(r => r.body.Current is WaitForSeconds w && Time.time >= w.at - 1e-4f);
         Resume(r => r.body.Current is WaitForEndOfFrame);
         foreach (var d in doomed.Where(d => Time.time >= d.at - 1e-4f).ToList())

@@ -41,14 +41,13 @@ public struct RaycastHit
 public static class Physics
 {
     internal static readonly HashSet<(Collider, Collider)> touching = new();
-    static List<T> Live<T>() => Engine.Live().SelectMany(o => o.components.OfType<T>()).ToList();
 
     // Every box the ray enters within maxDistance; a box that holds the origin is not hit.
     public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
     {
         var d = direction.normalized;
         var hits = new List<RaycastHit>();
-        foreach (var c in Live<Collider>().Where(c => !c.Holds(origin)))
+        foreach (var c in Engine.Live<Collider>().Where(c => !c.Holds(origin)))
         {
             Vector3 lo = c.min, hi = c.max;
             float near = 0, far = maxDistance;
@@ -67,14 +66,14 @@ public static class Physics
     // One fixed step: rigidbodies move and turn, then new overlaps get OnTriggerEnter on both sides.
     internal static void Step()
     {
-        foreach (var r in Live<Rigidbody>())
+        foreach (var r in Engine.Live<Rigidbody>())
         {
             r.transform.position += r.velocity * Time.fixedDeltaTime;
             var w = r.angularVelocity;
             if (w.magnitude > 0) r.transform.rotation = Quaternion.AngleAxis(w.magnitude * Time.fixedDeltaTime * Mathf.Rad2Deg, w) * r.transform.rotation;
         }
 
-        var colliders = Live<Collider>();
+        var colliders = Engine.Live<Collider>();
         var now = new List<(Collider, Collider)>();
         for (int i = 0; i < colliders.Count; i++)
             for (int j = i + 1; j < colliders.Count; j++)

@@ -3,14 +3,13 @@ using Xunit;
 
 public class HitTests
 {
-    static PlayerShip FireAt(float yaw)
+    static void FireAt(float yaw)
     {
         var ship = Play.Main(armed: false);
         ship.transform.rotation = Quaternion.Euler(0, yaw, 0);
         Play.Run("10 0 0 0 0 0");
         Play.Run("1 0 0 0 0 1");
         Play.Run("35 0 0 0 0 0");
-        return ship;
     }
 
     [Fact]
