@@ -75,7 +75,7 @@ public class Laser : MonoBehaviour
         // A larger laser scale shrinks the margin and lets it fly further; with a lossyScale
         // magnitude of 2, it dies at maxDistance minus 8.
         float margin = 10 - gameObject.transform.lossyScale.magnitude;
-        while (dist - margin < maxDistance)
+        while (dist + margin < maxDistance)
         {
             // Destroyed objects compare equal to null in Unity, so this ends the coroutine once
             // the laser is gone.

@@ -4,7 +4,7 @@ using Xunit;
 public class ShootingTests
 {
     [Fact]
-    public void FireShootsOneLaserPerFlashAndLasersShrinkAwayPastTheirRange()
+    public void FireShootsOneLaserPerFlashAndLasersShrinkAwayAtTheEndOfTheirRange()
     {
         var ship = Play.Main(armed: false);
         ship.transform.rotation = Quaternion.Euler(-90, 0, 0);
@@ -14,12 +14,12 @@ public class ShootingTests
         Assert.All(ship.gun.flashes, f => Assert.True(f.isPlaying));
         Assert.True(ship.ui.cursor.color.a < 1);
 
-        Play.Run("50 0 0 0 0 0");
+        Play.Run("45 0 0 0 0 0");
         var laser = Object.FindObjectsOfType<Laser>()[0];
-        Assert.InRange(laser.transform.position.y, 95, 101);
-        Play.Run("7 0 0 0 0 0");
-        Assert.True(laser && laser.transform.localScale.x < 1);
+        Assert.InRange(laser.transform.position.y, 85, 92);
         Play.Run("3 0 0 0 0 0");
+        Assert.True(laser && laser.transform.localScale.x < 1);
+        Play.Run("4 0 0 0 0 0");
         Assert.False(laser);
     }
 
