@@ -29,9 +29,9 @@ public class PlayerShip : MonoBehaviour
         OnApplicationFocus(true);
     }
 
-    void OnApplicationFocus(bool hasStatus)
+    void OnApplicationFocus(bool hasFocus)
     {
-        if (hasStatus)
+        if (hasFocus)
         {
             Cursor.lockState = CursorLockMode.Locked;
             Cursor.visible = false;
