@@ -34,8 +34,6 @@ public class Laser : MonoBehaviour
             return;
         }
 
-        // Layer 8 is the layer treated as the player's by the raycasts in PlayerShip and Turret.
-        bool otherIsBullet = other.gameObject.layer == 8;
         if (other.CompareTag("Destructible"))
         {
             // Self hit prevention
@@ -91,8 +89,7 @@ public class Laser : MonoBehaviour
 
         if (gameObject)
         {
-            // Assigning a Vector2 converts it to a Vector3 with z set to zero.
-            r.velocity = Vector2.zero;
+            r.velocity = Vector3.zero;
             // Five shrink steps at 0.8 each leave about a third of the size, since 0.8^5 is
             // roughly 0.33, before the laser is removed.
             for (int i=0; i<5; ++i)
