@@ -35,7 +35,7 @@ public class Turret : MonoBehaviour
                 // The extra -90 degree pitch lines the gun model's axes up with the look
                 // direction.
                 targetRotation = Quaternion.LookRotation(
-                    PlayerDirection(player), gun.transform.up
+                    direction, gun.transform.up
                 ) * Quaternion.Euler(-90, 0, 0);
 
                 gun.Fire();
@@ -57,10 +57,10 @@ public class Turret : MonoBehaviour
     {
         Vector3 direction = PlayerDirection(player);
         RaycastHit[] hits = Physics.RaycastAll(gun.transform.position, direction, gun.GetLaserMaxDistance());
-        RaycastHit? firstNonPlayerHit = null;
+        RaycastHit? firstBlockingHit = null;
         foreach (var h in hits)
         {
-            if (firstNonPlayerHit != null && h.distance >= firstNonPlayerHit.Value.distance)
+            if (firstBlockingHit != null && h.distance >= firstBlockingHit.Value.distance)
             {
                 continue;
             }
@@ -69,11 +69,11 @@ public class Turret : MonoBehaviour
             // not hide the player.
             if (h.collider.gameObject.layer == 0 || h.collider.gameObject.layer == 8)
             {
-                firstNonPlayerHit = h;
+                firstBlockingHit = h;
             }
         }
 
-        if (firstNonPlayerHit != null && firstNonPlayerHit.Value.collider.gameObject.layer == 8)
+        if (firstBlockingHit != null && firstBlockingHit.Value.collider.gameObject.layer == 8)
         {
             var angle = Vector3.Angle(trueForward(), direction);
             // Fires only when the player is within rotationFreedom degrees of the turret base's
