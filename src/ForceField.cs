@@ -22,9 +22,9 @@ public class ForceField : MonoBehaviour
         {
             // The ripple gets parented to the field, but the contact point is passed as a world
             // position.
-            Vector3 localContact = other.gameObject.GetComponent<Collider>().ClosestPointOnBounds(transform.position);
+            Vector3 contactPoint = other.gameObject.GetComponent<Collider>().ClosestPointOnBounds(transform.position);
             GameObject rippleInstance = Instantiate(ripplesVFX, transform);
-            rippleInstance.GetComponent<Renderer>().material.SetVector("_SphereCenter", localContact);
+            rippleInstance.GetComponent<Renderer>().material.SetVector("_SphereCenter", contactPoint);
             Destroy(rippleInstance, 2);
         }
     }

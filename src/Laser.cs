@@ -62,8 +62,8 @@ public class Laser : MonoBehaviour
 
     void AddExplosion(Collider other, GameObject explosionVFX)
     {
-        Vector3 localContact = other.gameObject.GetComponent<Collider>().ClosestPointOnBounds(transform.position);
-        GameObject explosion = Instantiate(explosionVFX, localContact, Quaternion.identity);
+        Vector3 contactPoint = other.gameObject.GetComponent<Collider>().ClosestPointOnBounds(transform.position);
+        GameObject explosion = Instantiate(explosionVFX, contactPoint, Quaternion.identity);
         Destroy(explosion, 1.5f);
     }
 
